@@ -10,18 +10,16 @@ using Xunit;
 public class JobTests {
     static readonly string mStartLog;
 
+    // The start: the save in a temporary folder, then the first Adunion4Unity.Instance, its output recorded.
     static JobTests() {
-        mStartLog = Start();
-    }
-    static Adunion4Unity Ad { get { return Adunion4Unity.Instance; } }
-
-    static string Start() {
         Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", Directory.CreateTempSubdirectory().FullName);
         StringWriter output = new StringWriter();
         Console.SetOut(output);
-        Adunion4Unity unused = Adunion4Unity.Instance;
-        return output.ToString();
+        Adunion4Unity started = Adunion4Unity.Instance;
+        mStartLog = output.ToString();
     }
+
+    static Adunion4Unity Ad { get { return Adunion4Unity.Instance; } }
 
     // Lets earlier delays run out, answers a pending video, hides what is shown, and records what is printed from here on.
     static StringWriter Fresh() {
