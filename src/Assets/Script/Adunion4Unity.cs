@@ -26,16 +26,16 @@ using System;
 
         AndroidJavaClass mAndroidAdClass;
         AndroidJavaClass mAndroidPayClass;
-        AndroidJavaObject mAdnroidGameObj;
+        AndroidJavaObject mMaskView;
         AndroidJavaObject mActivity;
         AndroidJavaObject mWindow;
-        readonly string AdndroidAdPackageName = "com.sdkUnityT.UnityApiNovT";
+        readonly string AndroidAdClassName = "com.sdkUnityT.UnityApiNovT";
         readonly string UnityPlayerName = "com.unity3d.player.UnityPlayer";
         readonly string AndroidPayClassName = "pay.unity.UnityPayNovT";
 
         private void Init() {
             if (mAndroidAdClass == null)
-                mAndroidAdClass = new AndroidJavaClass(AdndroidAdPackageName);
+                mAndroidAdClass = new AndroidJavaClass(AndroidAdClassName);
             if (mAndroidPayClass == null)
                 mAndroidPayClass = new AndroidJavaClass(AndroidPayClassName);
 
@@ -59,11 +59,11 @@ using System;
             SetHandleName(callbackGameObject.name);
             callbackGameObject.AddComponent<AdVedioCallBack> ();
 
-            GameObject callbackGameObject2 = new GameObject ();
-            callbackGameObject2.name = "PayCallback";
+            GameObject payCallbackGameObject = new GameObject ();
+            payCallbackGameObject.name = "PayCallback";
             if (mAndroidPayClass != null)
-                mAndroidPayClass.CallStatic ("setHandleName", callbackGameObject2.name);
-            callbackGameObject2.AddComponent<AdPayCallback>();
+                mAndroidPayClass.CallStatic ("setHandleName", payCallbackGameObject.name);
+            payCallbackGameObject.AddComponent<AdPayCallback>();
         }
 
         void SetHandleName(string name)
@@ -127,18 +127,18 @@ using System;
         }
 
         void ShowMask(){
-            if (mAdnroidGameObj == null)
-                mAdnroidGameObj = new AndroidJavaObject ("com.lt.simpleimage.SimpleView", mActivity);
-            if (mAdnroidGameObj != null) {
-                mAdnroidGameObj.Call ("Show",mWindow);
+            if (mMaskView == null)
+                mMaskView = new AndroidJavaObject ("com.lt.simpleimage.SimpleView", mActivity);
+            if (mMaskView != null) {
+                mMaskView.Call ("Show",mWindow);
             }
         }
 
         void HideMask(){
-            if (mAdnroidGameObj == null)
-                mAdnroidGameObj = new AndroidJavaObject ("com.lt.simpleimage.SimpleView", mActivity);
-            if (mAdnroidGameObj != null) {
-                mAdnroidGameObj.Call ("Hide",mWindow);
+            if (mMaskView == null)
+                mMaskView = new AndroidJavaObject ("com.lt.simpleimage.SimpleView", mActivity);
+            if (mMaskView != null) {
+                mMaskView.Call ("Hide",mWindow);
             }
         }
             
