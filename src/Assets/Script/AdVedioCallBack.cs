@@ -98,8 +98,7 @@ public class AdVedioCallBack : MonoBehaviour {
 
     void Update()
     {
-        bool flag = Adunion4Unity.Instance.CheckInVideoIconArea();
-        if (flag)
+        if (Adunion4Unity.Instance.CheckInVideoIconArea())
         {
             Adunion4Unity.Instance.ShowVideoAd("14");
         }
@@ -123,7 +122,7 @@ public class AdVedioCallBack : MonoBehaviour {
         long reward = 2500;
         App.User.SoftCurrency += reward;
         App.SaveGame();
-        string s = "Congratulations!Get coinX" + 2500 + ".";
+        string s = "Congratulations!Get coinX" + reward + ".";
         Adunion4Unity.Instance.Toast(s);
     }
 
@@ -132,7 +131,7 @@ public class AdVedioCallBack : MonoBehaviour {
         long reward = 2500;
         App.User.SoftCurrency += reward;
         App.SaveGame();
-        string s = "Congratulations!Get coinX" + 2500 + ".";
+        string s = "Congratulations!Get coinX" + reward + ".";
         Adunion4Unity.Instance.Toast(s);
     }
     public void VideoReward_Diamonds(bool fake)
@@ -140,7 +139,7 @@ public class AdVedioCallBack : MonoBehaviour {
         int reward = 10;
         App.User.HardCurrency += reward;
         App.SaveGame();
-        string s = "Congratulations!Get diamondX" +10 +".";
+        string s = "Congratulations!Get diamondX" + reward + ".";
         Adunion4Unity.Instance.Toast(s);
     }
 

@@ -176,15 +176,9 @@ using System;
 
         public bool IsSubscriptionPay(string name)
         {
-            bool b = false;
-
-            if (name == "com.zalnoro.sniper3d.weeklysubscription5" 
+            return name == "com.zalnoro.sniper3d.weeklysubscription5" 
                 || name == "com.zalnoro.sniper3d.monthlysubscription5"
-               || name == "com.zalnoro.sniper3d.yearlysubscription5") {
-                b = true;
-            }
-
-            return b ;
+               || name == "com.zalnoro.sniper3d.yearlysubscription5";
         }
         #endregion
 
