@@ -3,8 +3,8 @@ using System;
 
 public class AdPayCallback : MonoBehaviour {
 	private Action<bool> callback;
-	private Action callback1;
-	private Action<string, DateTime> callback2;
+	private Action packCallback;
+	private Action<string, DateTime> subscriptionCallback;
 	private static AdPayCallback mInstance;
 	public static AdPayCallback Instance {
 		get {
@@ -36,27 +36,27 @@ public class AdPayCallback : MonoBehaviour {
 
                 if (Adunion4Unity.Instance.IsSubscriptionPay(infos[2]))
                 {
-                    if (callback2 != null)
+                    if (subscriptionCallback != null)
                     {
-                        DateTime dt = DateTime.UtcNow;
-                        DateTime dt2 = dt;
+                        DateTime now = DateTime.UtcNow;
+                        DateTime expiry = now;
                         if (infos[2] == "com.zalnoro.sniper3d.weeklysubscription5") {
-                            dt2 = dt.AddDays(7);
+                            expiry = now.AddDays(7);
                         } else if (infos[2] == "com.zalnoro.sniper3d.monthlysubscription5") {
-                            dt2 = dt.AddMonths(1);
+                            expiry = now.AddMonths(1);
                         } else if (infos[2] == "com.zalnoro.sniper3d.yearlysubscription5") {
-                            dt2 = dt.AddYears(1);
+                            expiry = now.AddYears(1);
                         }
-                        Debug.Log("+++ DateTime: " + dt2);
-                        callback2(infos[2], dt2);
+                        Debug.Log("+++ DateTime: " + expiry);
+                        subscriptionCallback(infos[2], expiry);
                     }
                 }
                 else
                 {
-                    if (callback1 != null)
+                    if (packCallback != null)
                     {
-                        callback1();
-                        callback1 = null;
+                        packCallback();
+                        packCallback = null;
                     }
                 }
             }
@@ -69,13 +69,13 @@ public class AdPayCallback : MonoBehaviour {
 	}
 
 	public void SetCallback1(Action action) {
-		callback1 = action;
-		callback1();
+		packCallback = action;
+		packCallback();
 	}
 
     public void SetCallback2(Action<string, DateTime> action)
     {
-        callback2 = action;
+        subscriptionCallback = action;
     }
 
     public void LogDataTime(DateTime dt)
