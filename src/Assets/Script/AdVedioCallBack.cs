@@ -43,7 +43,7 @@ public class AdVedioCallBack : MonoBehaviour {
 		callback(true);
 	}
 
-    IEnumerator delayNomal(string index)
+    IEnumerator delayNormal(string index)
     {
         Debug.Log("+++ Ready To Show Nomal Delay");
         yield return new WaitForSeconds(normalDelay);
@@ -88,7 +88,7 @@ public class AdVedioCallBack : MonoBehaviour {
    
     public void showDelayFull(string index)
     {
-        StartCoroutine("delayNomal",index);
+        StartCoroutine("delayNormal",index);
     }
 
     public void showDelayOver()
